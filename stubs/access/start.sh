@@ -1,0 +1,32 @@
+#!/usr/bin/env bash
+# Stand-in for the Access engine: a local PostgreSQL cluster on a Unix socket, reached through
+# psqlODBC registered under the Access driver's name, so that Payroll/Datasource.cs connects with
+# its connection string as it is. Source this file: it starts the cluster (once), creates the
+# database with the program's schema, and exports ODBCSYSINI, PGHOST, PGDATABASE and PGUSER.
+# Safe to run twice.
+here=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
+run="$here/run"
+mkdir -p "$run"
+export PGDATA="${PAYROLL_PGDATA:-$run/data}" PGHOST="$run" PGDATABASE=payroll PGUSER=postgres
+export ODBCSYSINI="$run"
+
+driver=$(ls /usr/lib/*/odbc/psqlodbcw.so 2>/dev/null | head -n 1)
+printf '[Microsoft Access Driver (*.mdb)]\nDescription=PostgreSQL standing in for Access\nDriver=%s\n' "$driver" > "$run/odbcinst.ini"
+: > "$run/odbc.ini"
+
+pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -n 1)
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- env PGHOST="$PGHOST" "$@"; else "$@"; fi; }
+[ "$(id -u)" = 0 ] && chown postgres "$run" && chmod 755 "$run" && chmod o+x "$here" "$here/.."
+if [ ! -s "$PGDATA/PG_VERSION" ]; then
+	mkdir -p "$PGDATA"; [ "$(id -u)" = 0 ] && chown postgres "$PGDATA"
+	as_pg "$pgbin/initdb" -D "$PGDATA" -U postgres --auth=trust >"$run/initdb.log" || return 1 2>/dev/null || exit 1
+fi
+if ! as_pg "$pgbin/pg_ctl" -D "$PGDATA" status >/dev/null 2>&1; then
+	as_pg "$pgbin/pg_ctl" -D "$PGDATA" -w -l "$run/postgres.log" \
+		-o "-c listen_addresses='' -k $run -c DateStyle='ISO, MDY'" start >/dev/null || return 1 2>/dev/null || exit 1
+fi
+if ! psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname='payroll'" | grep -q 1; then
+	psql -q -d postgres -c "CREATE DATABASE payroll" &&
+	psql -q -v ON_ERROR_STOP=1 -f "$here/../../002_PayrollUI/Database/Payroll.sql" &&
+	psql -q -v ON_ERROR_STOP=1 -f "$here/datevalue.sql"
+fi
