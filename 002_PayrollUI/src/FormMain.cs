@@ -830,6 +830,7 @@ namespace PayrollUI
 			{
 				MessageBox.Show("Unable to connect to the database.", "Payroll 5");
 				Close();
+				return;
 			}
 
 			payslip = new Payroll.Payslip(payroll.Datasource);
@@ -1164,6 +1165,7 @@ namespace PayrollUI
 		private void NewTaxDeduc(int deducType)
 		{
 			FormDeduction newTax = new FormDeduction(payroll.Datasource);
+			newTax.DeducType = deducType;
 			newTax.Location = new Point(Location.X+155, Location.Y+25);
 			if(deducType == 0) newTax.Text = "Percentage Base Deduction";
 			else newTax.Text = "Amount Base Deduction";
