@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
-# Runs a command with the stand-ins in place: the Access stand-in (stubs/access) and, where it
-# is there, the printer stand-in (stubs/printer). Usage: stubs/run.sh COMMAND [ARGS...]
-here=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
-source "$here/access/start.sh" || exit 1
-if [ -f "$here/printer/start.sh" ]; then source "$here/printer/start.sh" || exit 1; fi
+# Runs a command with the stand-ins in place: the Access stand-in (stubs/access) and the printer
+# stand-in (stubs/printer). Usage: stubs/run.sh COMMAND [ARGS...]
+stubs=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
+source "$stubs/access/start.sh" || exit 1
+source "$stubs/printer/start.sh" || exit 1
 export MONO_IOMAP=all
 exec "$@"

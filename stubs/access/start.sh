@@ -2,12 +2,12 @@
 # Stand-in for the Access engine: a local PostgreSQL cluster on a Unix socket, reached through
 # psqlODBC registered under the Access driver's name, so that Payroll/Datasource.cs connects with
 # its connection string as it is. Source this file: it starts the cluster (once), creates the
-# database with the program's schema, and exports ODBCSYSINI, PGHOST, PGDATABASE and PGUSER.
-# Safe to run twice.
+# database (payroll, or PAYROLL_DATABASE) with the program's schema, and exports ODBCSYSINI,
+# PGHOST, PGDATABASE and PGUSER. Safe to run twice.
 here=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
 run="$here/run"
 mkdir -p "$run"
-export PGDATA="${PAYROLL_PGDATA:-$run/data}" PGHOST="$run" PGDATABASE=payroll PGUSER=postgres
+export PGDATA="${PAYROLL_PGDATA:-$run/data}" PGHOST="$run" PGDATABASE="${PAYROLL_DATABASE:-payroll}" PGUSER=postgres
 export ODBCSYSINI="$run"
 
 driver=$(ls /usr/lib/*/odbc/psqlodbcw.so 2>/dev/null | head -n 1)
@@ -25,8 +25,8 @@ if ! as_pg "$pgbin/pg_ctl" -D "$PGDATA" status >/dev/null 2>&1; then
 	as_pg "$pgbin/pg_ctl" -D "$PGDATA" -w -l "$run/postgres.log" \
 		-o "-c listen_addresses='' -k $run -c DateStyle='ISO, MDY'" start >/dev/null || return 1 2>/dev/null || exit 1
 fi
-if ! psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname='payroll'" | grep -q 1; then
-	psql -q -d postgres -c "CREATE DATABASE payroll" &&
+if ! psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname='$PGDATABASE'" | grep -q 1; then
+	psql -q -d postgres -c "CREATE DATABASE \"$PGDATABASE\"" &&
 	psql -q -v ON_ERROR_STOP=1 -f "$here/../../002_PayrollUI/Database/Payroll.sql" &&
 	psql -q -v ON_ERROR_STOP=1 -f "$here/datevalue.sql"
 fi

@@ -1,0 +1,163 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using static PayrollUI.Tests.ProgramDriver;
+
+namespace PayrollUI.Tests
+{
+    /// <summary>The payslip jobs of the main window: total, save, retrieve, misc items and print.</summary>
+    public class PayslipJobTests
+    {
+        private readonly Payroll.Payslip payslip = new Payroll.Payslip(Records.Datasource);
+
+        /// <summary>
+        /// Rate 10: (40 regular + 8 holiday + 8 vacation) x 10 + 5 x 15 + 2 x 20 + 100 misc = 775
+        /// gross; 10 percent of it and 50 deducted; 647.50 net.
+        /// </summary>
+        private int EmployeeWithPayslip(DateTime d, out string lastname)
+        {
+            int id = Records.NewEmployee(10, out lastname);
+            string tax = "Tax" + Guid.NewGuid().ToString("N"), loan = "Loan" + Guid.NewGuid().ToString("N");
+            payslip.NewDeduction(tax, 0);
+            payslip.NewDeduction(loan, 1);
+            payslip.SavePayslip(id, d, 40, 5, 15, 2, 20, 8, 8, 10, false);
+            payslip.DeducValue(id, 0, payslip.DeductionId(tax), 10, d);
+            payslip.DeducValue(id, 1, payslip.DeductionId(loan), 50, d);
+            DataTable items = new DataTable();
+            items.Columns.Add();
+            items.Columns.Add();
+            items.Rows.Add("Allowance", 100);
+            new Payroll.Miscellaneous(Records.Datasource).NewMiscellaneous(true, id, d, items);
+            return id;
+        }
+
+        [Fact]
+        public void TotalGivesGrossDeductionsAndNet()
+        {
+            string last;
+            EmployeeWithPayslip(DateTime.Today, out last);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                // Choosing the employee loads today's payslip and totals it.
+                Records.Choose(app, last);
+                Assert.Equal(775, Amount(app.Main, "txtGrossPay"));
+                Assert.Equal(127.5, Amount(app.Main, "txtDeduction"));
+                Assert.Equal(647.5, Amount(app.Main, "txtNetPay"));
+
+                SetText(app.Main, "txtVacHours", "0");
+                ClickAndWait(app.Main, "btnTotal");
+                Assert.Equal(695, Amount(app.Main, "txtGrossPay"));
+                Assert.Equal(69.5 + 50, Amount(app.Main, "txtDeduction"));
+            }
+        }
+
+        [Fact]
+        public void SaveWritesANewPayslipThenOverwritesIt()
+        {
+            string last;
+            int id = Records.NewEmployee(10, out last);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                SetText(app.Main, "txtRegHours", "40");
+                Click(app.Main, "btnSave");
+                Assert.Contains("review", app.Answer(DialogResult.Yes));
+                Assert.Equal("New payslip saved.", app.Answer(DialogResult.OK));
+
+                SetText(app.Main, "txtRegHours", "30");
+                Click(app.Main, "btnSave");
+                Assert.Contains("already exists", app.Answer(DialogResult.Yes));
+                app.Answer(DialogResult.Yes);
+                Assert.Equal("New payslip saved.", app.Answer(DialogResult.OK));
+            }
+            Assert.Equal(1, payslip.PayslipDates(id).Rows.Count);
+            Assert.Equal(30.0, payslip.RetrievePayslip(id, DateTime.Today).Rows[0][0]);
+        }
+
+        [Fact]
+        public void RetrievePayslipLoadsTheChosenOneAndDeleteRemovesAnother()
+        {
+            string last;
+            DateTime kept = new DateTime(2025, 1, 15), gone = new DateTime(2025, 1, 31);
+            int id = EmployeeWithPayslip(kept, out last);
+            payslip.SavePayslip(id, gone, 1, 0, 0, 0, 0, 0, 0, 10, false);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                IAsyncResult click = Click(app.Main, "btnRetrievePayslip");
+                FormPayslips form = app.WaitFor<FormPayslips>();
+                Records.SelectRow(form, "grdPayslip", gone.ToLongDateString());
+                IAsyncResult delete = Click(form, "btnDelete");
+                app.Answer(DialogResult.Yes);
+                Finish(form, delete);
+                Records.SelectRow(form, "grdPayslip", kept.ToLongDateString());
+                Click(form, "btnRetrieve");
+                Finish(app.Main, click);
+
+                Assert.Equal(775, Amount(app.Main, "txtGrossPay"));
+                Assert.Equal(kept, Get(app.Main, () => Find<DateTimePicker>(app.Main, "dtpPayslip").Value.Date));
+            }
+            Assert.False(payslip.PayslipExists(id, gone));
+        }
+
+        [Fact]
+        public void MiscItemsWithCommissionAreSavedAndTotalled()
+        {
+            string last;
+            int id = Records.NewEmployee(10, out last);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                IAsyncResult click = Click(app.Main, "btnMisc");
+                FormMisc misc = app.WaitFor<FormMisc>();
+                Click(misc, "btnCommission");
+                FormCommission commission = app.WaitFor<FormCommission>();
+                SetText(commission, "txtSales", "2000");
+                Do(commission, () => Find<RadioButton>(commission, "rBtn5").Checked = true);
+                Click(commission, "btnOk");
+                WaitClosed(commission);
+                ClickAndWait(misc, "btnSave");
+                Do(misc, () => misc.Close());
+                Finish(app.Main, click);
+
+                Assert.Equal(100, Amount(app.Main, "txtMiscAmount"));
+                Assert.Equal(100, Amount(app.Main, "txtGrossPay"));
+            }
+            DataTable items = new Payroll.Miscellaneous(Records.Datasource).RetrieveMisc(id, DateTime.Today);
+            Assert.Equal("5% Commission (Sales: 2, 000.00)", items.Rows[0][0]);
+            Assert.Equal(100.0, items.Rows[0][1]);
+        }
+
+        [Fact]
+        public void PrintEndsInAPdfWithThePayslipsFigures()
+        {
+            string last, pdfs = Environment.GetEnvironmentVariable("PAYROLL_PDF_DIR");
+            EmployeeWithPayslip(DateTime.Today, out last);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                Click(app.Main, "btnPrint");
+                app.Answer(DialogResult.OK);
+                FormPrint print = app.WaitFor<FormPrint>();
+                Assert.Equal(Text(app.Main, "txtNetPay"), Text(print, "txtNetPay"));
+                ClickAndWait(print, "btnPrint");
+                Do(print, () => print.Close());
+            }
+            FileInfo pdf = null;
+            for (int i = 0; i < 100 && pdf == null; i++, Thread.Sleep(200))
+                pdf = new DirectoryInfo(pdfs).GetFiles("*.pdf").FirstOrDefault(f => f.LastWriteTime > start);
+            Thread.Sleep(500);
+            System.Diagnostics.Process text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            string printed = text.StandardOutput.ReadToEnd();
+            Assert.Contains(last + ", Ann", printed);
+            Assert.Contains("775.00", printed);
+            Assert.Contains("127.50", printed);
+            Assert.Contains("647.50", printed);
+        }
+    }
+}
