@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Payroll;
@@ -190,7 +191,7 @@ namespace PayrollUI
             this.btnExport.TabIndex = 85;
             this.btnExport.Text = "Export to Excel";
             this.btnExport.UseVisualStyleBackColor = false;
-            this.btnExport.Visible = false;
+            this.btnExport.Click += new EventHandler(this.btnExport_Click);
             // 
             // saveFileDlg
             // 
@@ -341,6 +342,22 @@ namespace PayrollUI
         }
 
         /// <summary>
+        /// This procedure writes the listed payslips to the file the user names, as tab-separated
+        /// text, one line a row, which Excel opens.
+        /// </summary>
+        private void btnExport_Click (object sender, EventArgs e)
+        {
+            if ((grdPayslip.RowCount != 0) && (saveFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK))
+            {
+                using (StreamWriter w = new StreamWriter(saveFileDlg.FileName))
+                {
+                    foreach (DataRow r in PayslipData().Rows)
+                        w.WriteLine(string.Join("\t", r.ItemArray));
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets a DataTable of data, which may be exported to Excel
         /// </summary>
         /// <returns>Deductions DataTable</returns>
@@ -429,10 +446,10 @@ namespace PayrollUI
 
                                         if (dtype == 0)    // contribution
                                         {
-                                            // Contribution values are divided by 100 before
-                                            // display; with a stored 250 the cell shows 2.5. Loan
-                                            // values are used as stored.
-                                            num = num / 100;
+                                            // A contribution is a percent of gross pay, rounded to
+                                            // cents as on the main window: a stored 12 on a gross
+                                            // of 1,000 gives 120. Loan values are used as stored.
+                                            num = Math.Round(num / 100 * GrossPay(Convert.ToDateTime(grdPayslip[1, grdPayslip.RowCount - i].Value)), 2);
                                         }
                                         table.Rows[i][j] = Convert.ToDouble(num);
                                     }
@@ -527,10 +544,10 @@ namespace PayrollUI
                 double regular = ra * rar;
                 double overtime = oa * oar;
 
-                // Columns 0 and 5 are added together and paid at the hourly rate; columns 1 and 2
-                // are multiplied by their own rates in columns 3 and 4. With 10 and 2 at 50, 8 at
-                // 60 and 2 at 75, plus 100 miscellaneous, gross is 600 + 480 + 150 + 100 = 1330.
-                gross = ((dr + ho) * _hourlyRate) + regular + overtime;
+                // Columns 0, 5 and 6 are added together and paid at the hourly rate; columns 1 and
+                // 2 are multiplied by their own rates in columns 3 and 4. With 10, 2 and 4 at 50, 8
+                // at 60 and 2 at 75, plus 100 miscellaneous, gross is 800 + 480 + 150 + 100 = 1530.
+                gross = ((dr + ho + pa) * _hourlyRate) + regular + overtime;
                 gross += miscSum;
                 // Rounding happens after the miscellaneous items are added, so only the final
                 // total is rounded to two places.

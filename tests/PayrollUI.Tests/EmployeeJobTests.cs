@@ -65,7 +65,7 @@ namespace PayrollUI.Tests
                 Assert.Equal(kept + ", Ann", Text(app.Main, "txtEmployee"));
                 Assert.Equal(keptId.ToString(), Text(app.Main, "lblEmpId"));
 
-                Click(app.Main, "btnRetrieve");
+                IAsyncResult click = Click(app.Main, "btnRetrieve");
                 FormEmployees employees = app.WaitFor<FormEmployees>();
                 Records.SelectRow(employees, "grdEmployees", gone);
                 IAsyncResult delete = Click(employees, "btnDelete");
@@ -74,6 +74,7 @@ namespace PayrollUI.Tests
                 DataGridView grid = Find<DataGridView>(employees, "grdEmployees");
                 Assert.DoesNotContain(gone, Get(employees, () => grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)).ToList()));
                 Do(employees, () => employees.Close());
+                Finish(app.Main, click);
             }
             Assert.Equal(0, new Payroll.Employee(Records.Datasource).RetrieveEmployee(goneId).Rows.Count);
         }

@@ -20,18 +20,29 @@ namespace PayrollUI.Tests
         /// </summary>
         private int EmployeeWithPayslip(DateTime d, out string lastname)
         {
+            string tax, loan;
+            return EmployeeWithPayslips(out lastname, out tax, out loan, d);
+        }
+
+        /// <summary>The payslip above on each date, with 10 regular hours less on each later one.</summary>
+        private int EmployeeWithPayslips(out string lastname, out string tax, out string loan, params DateTime[] dates)
+        {
             int id = Records.NewEmployee(10, out lastname);
-            string tax = "Tax" + Guid.NewGuid().ToString("N"), loan = "Loan" + Guid.NewGuid().ToString("N");
+            tax = "Tax" + Guid.NewGuid().ToString("N");
+            loan = "Loan" + Guid.NewGuid().ToString("N");
             payslip.NewDeduction(tax, 0);
             payslip.NewDeduction(loan, 1);
-            payslip.SavePayslip(id, d, 40, 5, 15, 2, 20, 8, 8, 10, false);
-            payslip.DeducValue(id, 0, payslip.DeductionId(tax), 10, d);
-            payslip.DeducValue(id, 1, payslip.DeductionId(loan), 50, d);
-            DataTable items = new DataTable();
-            items.Columns.Add();
-            items.Columns.Add();
-            items.Rows.Add("Allowance", 100);
-            new Payroll.Miscellaneous(Records.Datasource).NewMiscellaneous(true, id, d, items);
+            for (int i = 0; i < dates.Length; i++)
+            {
+                payslip.SavePayslip(id, dates[i], 40 - 10 * i, 5, 15, 2, 20, 8, 8, 10, false);
+                payslip.DeducValue(id, 0, payslip.DeductionId(tax), 10, dates[i]);
+                payslip.DeducValue(id, 1, payslip.DeductionId(loan), 50, dates[i]);
+                DataTable items = new DataTable();
+                items.Columns.Add();
+                items.Columns.Add();
+                items.Rows.Add("Allowance", 100);
+                new Payroll.Miscellaneous(Records.Datasource).NewMiscellaneous(true, id, dates[i], items);
+            }
             return id;
         }
 
@@ -64,15 +75,17 @@ namespace PayrollUI.Tests
             {
                 Records.Choose(app, last);
                 SetText(app.Main, "txtRegHours", "40");
-                Click(app.Main, "btnSave");
+                IAsyncResult save = Click(app.Main, "btnSave");
                 Assert.Contains("review", app.Answer(DialogResult.Yes));
                 Assert.Equal("New payslip saved.", app.Answer(DialogResult.OK));
+                Finish(app.Main, save);
 
                 SetText(app.Main, "txtRegHours", "30");
-                Click(app.Main, "btnSave");
+                save = Click(app.Main, "btnSave");
                 Assert.Contains("already exists", app.Answer(DialogResult.Yes));
                 app.Answer(DialogResult.Yes);
                 Assert.Equal("New payslip saved.", app.Answer(DialogResult.OK));
+                Finish(app.Main, save);
             }
             Assert.Equal(1, payslip.PayslipDates(id).Rows.Count);
             Assert.Equal(30.0, payslip.RetrievePayslip(id, DateTime.Today).Rows[0][0]);
@@ -114,12 +127,12 @@ namespace PayrollUI.Tests
                 Records.Choose(app, last);
                 IAsyncResult click = Click(app.Main, "btnMisc");
                 FormMisc misc = app.WaitFor<FormMisc>();
-                Click(misc, "btnCommission");
+                IAsyncResult add = Click(misc, "btnCommission");
                 FormCommission commission = app.WaitFor<FormCommission>();
                 SetText(commission, "txtSales", "2000");
                 Do(commission, () => Find<RadioButton>(commission, "rBtn5").Checked = true);
                 Click(commission, "btnOk");
-                WaitClosed(commission);
+                Finish(misc, add);
                 ClickAndWait(misc, "btnSave");
                 Do(misc, () => misc.Close());
                 Finish(app.Main, click);
@@ -141,12 +154,13 @@ namespace PayrollUI.Tests
             using (ProgramDriver app = new ProgramDriver())
             {
                 Records.Choose(app, last);
-                Click(app.Main, "btnPrint");
+                IAsyncResult click = Click(app.Main, "btnPrint");
                 app.Answer(DialogResult.OK);
                 FormPrint print = app.WaitFor<FormPrint>();
                 Assert.Equal(Text(app.Main, "txtNetPay"), Text(print, "txtNetPay"));
                 ClickAndWait(print, "btnPrint");
                 Do(print, () => print.Close());
+                Finish(app.Main, click);
             }
             FileInfo pdf = null;
             for (int i = 0; i < 100 && pdf == null; i++, Thread.Sleep(200))
@@ -158,6 +172,51 @@ namespace PayrollUI.Tests
             Assert.Contains("775.00", printed);
             Assert.Contains("127.50", printed);
             Assert.Contains("647.50", printed);
+        }
+    
+
+        [Fact]
+        public void ExportWritesEachPayslipAsTheMainWindowTotalsIt()
+        {
+            string last, tax, loan, file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            DateTime[] dates = { new DateTime(2025, 2, 15), new DateTime(2025, 2, 28) };
+            EmployeeWithPayslips(out last, out tax, out loan, dates);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                var shown = dates.Select(d =>
+                {
+                    IAsyncResult click = Click(app.Main, "btnRetrievePayslip");
+                    FormPayslips form = app.WaitFor<FormPayslips>();
+                    Records.SelectRow(form, "grdPayslip", d.ToLongDateString());
+                    Click(form, "btnRetrieve");
+                    Finish(app.Main, click);
+                    DataGridView grid = Find<DataGridView>(app.Main, "grdDeductions");
+                    Func<string, double> deduction = name => Get(app.Main, () => new Payroll.Utilities().ToDouble(grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == name).Cells[2].Value));
+                    return new[] { Amount(app.Main, "txtGrossPay"), deduction(tax), deduction(loan), Amount(app.Main, "txtNetPay") };
+                }).ToList();
+
+                IAsyncResult open = Click(app.Main, "btnRetrievePayslip");
+                FormPayslips payslips = app.WaitFor<FormPayslips>();
+                IAsyncResult export = Click(payslips, "btnExport");
+                SaveFileDialog dialog = (SaveFileDialog)typeof(FormPayslips).GetField("saveFileDlg", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(payslips);
+                Func<string, object> part = name => typeof(FileDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+                for (int i = 0; i < 100 && !((Form)part("form")).Visible; i++) Thread.Sleep(100);
+                Do(payslips, () => { ((Control)part("fileNameComboBox")).Text = file; ((Button)part("openSaveButton")).PerformClick(); });
+                Finish(payslips, export);
+                Do(payslips, () => payslips.Close());
+                Finish(app.Main, open);
+
+                string[][] rows = File.ReadAllLines(file).Select(l => l.Split('\t')).ToArray();
+                int[] columns = { Array.IndexOf(rows[0], "Gross Pay"), Array.IndexOf(rows[0], tax), Array.IndexOf(rows[0], loan), Array.IndexOf(rows[0], "Net Pay") };
+                Assert.Equal(4, rows.Length);
+                for (int i = 0; i < 2; i++)
+                {
+                    string[] row = rows.Single(r => r[0] == dates[i].ToShortDateString());
+                    Assert.Equal(shown[i], columns.Select(c => Convert.ToDouble(row[c])).ToArray());
+                }
+                Assert.Equal(Enumerable.Range(0, 4).Select(c => shown[0][c] + shown[1][c]).ToArray(), columns.Select(c => Convert.ToDouble(rows[3][c])).ToArray());
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -10,27 +11,43 @@ using Xunit;
 namespace PayrollUI.Tests
 {
     /// <summary>
-    /// Starts the program through its entry point, as a person does, on a thread of its own, and
-    /// drives its windows from the test thread: controls are found by name, clicks go through
-    /// PerformClick, and each dialog or message box is answered by the test.
+    /// Starts the program through its entry point, as a person does, on the one thread that runs
+    /// every window of the tests, and drives its windows from the test thread: controls are found
+    /// by name, clicks go through PerformClick, and each dialog or message box is answered by the
+    /// test.
     /// </summary>
     public sealed class ProgramDriver : IDisposable
     {
-        private readonly Thread thread;
+        private static readonly BlockingCollection<Action> runs = new BlockingCollection<Action>();
+        private static readonly Thread windows = StartWindowsThread();
+        private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
         public readonly Form Main;
+
+        private static Thread StartWindowsThread()
+        {
+            Thread thread = new Thread(() => { foreach (Action run in runs.GetConsumingEnumerable()) run(); });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        }
 
         public ProgramDriver()
         {
-            thread = new Thread(() => typeof(FormMain).Assembly.EntryPoint.Invoke(null, null));
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            runs.Add(() =>
+            {
+                try { typeof(FormMain).Assembly.EntryPoint.Invoke(null, null); }
+                finally { ended.Set(); }
+            });
             Main = WaitFor<FormMain>();
+            // The main window is ready once its Load has borrowed the Leave panel, or says why not.
+            Until(Main, () => Main.Controls.ContainsKey("pnlLeave") || OpenForms().Any(f => f.GetType().Name == "MessageBoxForm"));
         }
 
         /// <summary>Waits for the program to end by itself.</summary>
-        public bool Ended(int ms = 10000)
+        public bool Ended(int ms = 20000)
         {
-            return thread.Join(ms);
+            return ended.Wait(ms);
         }
 
         /// <summary>Waits for an open window of type T (by type name for internal types).</summary>
@@ -39,12 +56,36 @@ namespace PayrollUI.Tests
             DateTime end = DateTime.Now.AddSeconds(20);
             while (DateTime.Now < end)
             {
-                T form = Application.OpenForms.Cast<Form>().OfType<T>().FirstOrDefault(f =>
+                T form = OpenForms().OfType<T>().FirstOrDefault(f =>
                     !f.IsDisposed && f.IsHandleCreated && f.Visible && (typeName == null || f.GetType().Name == typeName));
                 if (form != null) return form;
                 Thread.Sleep(50);
             }
             throw new TimeoutException("No window " + (typeName ?? typeof(T).Name));
+        }
+
+        /// <summary>The open windows, read while the windows thread may change the list.</summary>
+        private static Form[] OpenForms()
+        {
+            while (true)
+            {
+                try { return Application.OpenForms.Cast<Form>().ToArray(); }
+                catch (InvalidOperationException) { }
+            }
+        }
+
+        /// <summary>Runs a check on the windows thread until it holds, as a window fills itself.</summary>
+        public static void Until(Control on, Func<bool> check)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (DateTime.Now < end)
+            {
+                // Mono's grid can throw while it is still filling or laying itself out: try again.
+                try { if (Get(on, check)) return; }
+                catch (Exception) { }
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("The window did not come to that.");
         }
 
         /// <summary>Answers the message box that comes up, and returns its text.</summary>
@@ -76,7 +117,9 @@ namespace PayrollUI.Tests
 
         public static T Find<T>(Control root, string name) where T : Control
         {
-            return (T)root.Controls.Find(name, true).First();
+            Control found = null;
+            Until(root, () => (found = root.Controls.Find(name, true).FirstOrDefault()) != null);
+            return (T)found;
         }
 
         /// <summary>
@@ -119,11 +162,16 @@ namespace PayrollUI.Tests
             return new Payroll.Utilities().ToDouble(Text(root, name));
         }
 
+        /// <summary>Closes what a test left open, its dialogs first, and waits for the program to end.</summary>
         public void Dispose()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                if (!form.IsDisposed && form.IsHandleCreated) form.BeginInvoke((Action)(() => form.Close()));
-            thread.Join(10000);
+            foreach (Form form in OpenForms().Reverse().Where(f => f != Main && !f.IsDisposed && f.IsHandleCreated && f.Visible))
+            {
+                form.BeginInvoke((Action)(() => form.Close()));
+                WaitClosed(form);
+            }
+            if (!Main.IsDisposed && Main.IsHandleCreated) Main.BeginInvoke((Action)(() => Main.Close()));
+            Assert.True(Ended(), "The program did not end.");
         }
     }
 }
@@ -155,14 +203,20 @@ namespace PayrollUI.Tests
             ProgramDriver.Finish(app.Main, click);
         }
 
-        /// <summary>Makes current the first row of a grid that shows the text.</summary>
+        /// <summary>Makes current the first cell of a grid that shows the text, once the grid shows it.</summary>
         public static void SelectRow(Control form, string grid, string text)
         {
             DataGridView g = ProgramDriver.Find<DataGridView>(form, grid);
-            ProgramDriver.Do(form, () =>
+            ProgramDriver.Until(form, () =>
             {
-                DataGridViewRow row = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.FormattedValue) == text));
-                g.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                for (int i = 0; i < g.RowCount; i++)
+                    for (int j = 0; j < g.ColumnCount; j++)
+                        if (g.Columns[j].Visible && Convert.ToString(g[j, i].FormattedValue) == text)
+                        {
+                            g.CurrentCell = g[j, i];
+                            return true;
+                        }
+                return false;
             });
         }
     }
