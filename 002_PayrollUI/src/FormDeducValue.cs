@@ -17,9 +17,6 @@ namespace PayrollUI
         private TextBox txtValue;
         private Button btnOk;
 
-        /* DB UI Controls */
-        private readonly Datasource _datasource;
-
         private System.ComponentModel.IContainer _components = null;
 
         /// <summary>
@@ -129,8 +126,6 @@ namespace PayrollUI
         public FormDeducValue (Datasource d)
         {
             InitializeComponent();
-
-            _datasource = d;
 
             DialogResult = System.Windows.Forms.DialogResult.None;
         }

@@ -21,7 +21,6 @@ namespace PayrollUI
 
         /* DB UI Controls */
         private readonly Payslip _payslip;
-        private readonly Datasource _datasource;
 
         private System.ComponentModel.IContainer _components = null;
 
@@ -108,8 +107,7 @@ namespace PayrollUI
         {
             InitializeComponent();
 
-            _datasource = d;
-            _payslip = new Payslip(_datasource);
+            _payslip = new Payslip(d);
 
             DialogResult = System.Windows.Forms.DialogResult.None;
         }

@@ -40,7 +40,6 @@ namespace PayrollUI
 
         /* DB UI Controls */
         private readonly Payslip _payslip;
-        private readonly Datasource _datasource;
 
         private System.ComponentModel.IContainer _components = null;
 
@@ -345,8 +344,7 @@ namespace PayrollUI
         {
             InitializeComponent();
 
-            _datasource = d;
-            _payslip = new Payslip(_datasource);
+            _payslip = new Payslip(d);
 
             RefreshDeductions();
         }

@@ -23,7 +23,6 @@ namespace PayrollUI
 
         /* DB UI Controls */
         private readonly Payslip _payslip;
-        private readonly Datasource _datasource;
 
         private System.ComponentModel.IContainer _components = null;
 
@@ -135,8 +134,7 @@ namespace PayrollUI
         {
             InitializeComponent();
 
-            _datasource = d;
-            _payslip = new Payslip(_datasource);
+            _payslip = new Payslip(d);
 
             DialogResult = System.Windows.Forms.DialogResult.None;
         }
