@@ -85,6 +85,7 @@ namespace PayrollUI
             // 
             // dtpDate
             // 
+            this.dtpDate.Font = new Font("Tahoma", 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dtpDate.Format = DateTimePickerFormat.Short;
             this.dtpDate.Location = new Point(80, 12);
             this.dtpDate.Name = "dtpDate";

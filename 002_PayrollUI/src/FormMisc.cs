@@ -101,6 +101,7 @@ namespace PayrollUI
             // 
             // dtpMisc
             // 
+            this.dtpMisc.Font = new Font("Tahoma", 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dtpMisc.Format = DateTimePickerFormat.Short;
             this.dtpMisc.Location = new Point(47, 12);
             this.dtpMisc.Name = "dtpMisc";

@@ -3,9 +3,11 @@
 # psqlODBC registered under the Access driver's name, so that Payroll/Datasource.cs connects with
 # its connection string as it is. Source this file: it starts the cluster (once), creates the
 # database (payroll, or PAYROLL_DATABASE) with the program's schema, and exports ODBCSYSINI,
-# PGHOST, PGDATABASE and PGUSER. Safe to run twice.
+# PGHOST, PGDATABASE and PGUSER. Safe to run twice. The cluster's data, socket and logs live in
+# /var/tmp/payroll-access-HASH, HASH taken from this folder's path, so that the postgres user
+# reaches them wherever the checkout lies, and each checkout has a cluster of its own.
 here=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
-run="$here/run"
+run="/var/tmp/payroll-access-$(printf %s "$here" | md5sum | cut -c1-8)"
 mkdir -p "$run"
 export PGDATA="${PAYROLL_PGDATA:-$run/data}" PGHOST="$run" PGDATABASE="${PAYROLL_DATABASE:-payroll}" PGUSER=postgres
 export ODBCSYSINI="$run"
@@ -16,7 +18,7 @@ printf '[Microsoft Access Driver (*.mdb)]\nDescription=PostgreSQL standing in fo
 
 pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -n 1)
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- env PGHOST="$PGHOST" "$@"; else "$@"; fi; }
-[ "$(id -u)" = 0 ] && chown postgres "$run" && chmod 755 "$run" && chmod o+x "$here" "$here/.."
+[ "$(id -u)" = 0 ] && chown postgres "$run" && chmod 755 "$run"
 if [ ! -s "$PGDATA/PG_VERSION" ]; then
 	mkdir -p "$PGDATA"; [ "$(id -u)" = 0 ] && chown postgres "$PGDATA"
 	as_pg "$pgbin/initdb" -D "$PGDATA" -U postgres --auth=trust >"$run/initdb.log" || return 1 2>/dev/null || exit 1

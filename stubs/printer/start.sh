@@ -1,14 +1,17 @@
 #!/usr/bin/env bash
-# Stand-in for the printer: a CUPS scheduler of its own on a Unix socket under stubs/printer/run/,
-# with a cups-pdf queue (Debian's printer-driver-cups-pdf) as its default printer, so that what
-# the program prints lands as a PDF in PAYROLL_PDF_DIR. Source this file: it starts cupsd (once),
+# Stand-in for the printer: a CUPS scheduler of its own on a Unix socket, with a cups-pdf queue
+# (Debian's printer-driver-cups-pdf) as its default printer, so that what the program prints
+# lands as a PDF in PAYROLL_PDF_DIR. Source this file: it starts cupsd (once),
 # adds the queue and exports CUPS_SERVER and PAYROLL_PDF_DIR. Run as root (cups-pdf needs it).
-# Safe to run twice.
+# Safe to run twice. Its spool, settings, logs and PDFs live in /var/tmp/payroll-printer-HASH,
+# HASH taken from this folder's path, so that CUPS's filters, which run as the lp user, reach them
+# wherever the checkout lies.
 here=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
-run="$here/run"
+hash=$(printf %s "$here" | md5sum | cut -c1-8)
+run="/var/tmp/payroll-printer-$hash"
 export CUPS_SERVER="$run/cups.sock" PAYROLL_PDF_DIR="$run/pdf"
 mkdir -p "$run/etc/ppd" "$run/spool/tmp" "$run/cache" "$run/state" "$run/log" "$PAYROLL_PDF_DIR"
-chmod o+x "$here" "$here/.." "$run"
+chmod o+x "$run"
 
 cat > "$run/etc/cups-files.conf" <<CONF
 ServerRoot $run/etc
@@ -38,7 +41,7 @@ CONF
 
 # cups-pdf reads /etc/cups/cups-pdf-NAME.conf for a queue whose device is cups-pdf:/NAME; NAME
 # carries a hash of this folder, so each checkout has its own output folder.
-name="payroll-$(printf %s "$here" | md5sum | cut -c1-8)"
+name="payroll-$hash"
 printf 'Out %s\nAnonDirName %s\n' "$PAYROLL_PDF_DIR" "$PAYROLL_PDF_DIR" > "/etc/cups/cups-pdf-$name.conf"
 
 if [ "$(lpstat -r 2>/dev/null)" != "scheduler is running" ]; then
