@@ -164,10 +164,16 @@ namespace PayrollUI
         }
 
         /// <summary>
-        /// This procedure renames the deduction unless the new name already exists.
+        /// This procedure renames the deduction unless the new name is blank or already exists.
         /// </summary>
         private void btnOk_Click (object sender, EventArgs e)
         {
+            if (NewName == string.Empty)
+            {
+                MessageBox.Show("Please enter a description.", "Payroll 5", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
             DataTable t = _payslip.DeductionExists(txtCurrentName.Text, _deducType);
 
             // With no deduction selected there is nothing to rename.

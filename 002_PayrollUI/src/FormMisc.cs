@@ -333,6 +333,9 @@ namespace PayrollUI
                     t.Rows.Add(Convert.ToString(r.Cells[0].Value), _utilities.ToDouble(r.Cells[1].Value));
             }
 
+            // A date without saved items and without rows has nothing to save.
+            if (_newMisc && t.Rows.Count == 0) return;
+
             if (!_misc.NewMiscellaneous(_newMisc, _empId, dtpMisc.Value, t))
                 MessageBox.Show("Unable to save the miscellaneous items.", "Payroll 5", MessageBoxButtons.OK, MessageBoxIcon.Information);
 

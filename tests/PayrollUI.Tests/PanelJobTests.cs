@@ -57,6 +57,14 @@ namespace PayrollUI.Tests
                     Do(made, () => made.Close());
                     Finish(app.Main, click);
                 }
+                // A blank new name is refused.
+                IAsyncResult blank = Click(app.Main, "btnEditTax");
+                FormEditDeduction rename = app.WaitFor<FormEditDeduction>();
+                Click(rename, "btnOk");
+                Assert.Equal("Please enter a description.", app.Answer(DialogResult.OK));
+                Do(rename, () => rename.Close());
+                Finish(app.Main, blank);
+
                 ClickAndWait(app.Main, "btn0");
                 ClickAndWait(app.Main, "btnTotal");
                 Assert.Equal(1000, Amount(app.Main, "txtGrossPay"));

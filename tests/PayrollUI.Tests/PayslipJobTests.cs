@@ -117,6 +117,38 @@ namespace PayrollUI.Tests
             Assert.False(payslip.PayslipExists(id, gone));
         }
 
+        /// <summary>
+        /// Choosing a date with a saved payslip loads it; another date gives a blank payslip that
+        /// Save writes as a new one. Mono never raises CloseUp, so it is raised as Windows does
+        /// when the drop-down closes.
+        /// </summary>
+        [Fact]
+        public void ChoosingThePayslipDateLoadsItsPayslipOrABlankOne()
+        {
+            string last;
+            DateTime saved = new DateTime(2025, 3, 15), blank = new DateTime(2025, 3, 31);
+            int id = EmployeeWithPayslip(saved, out last);
+            using (ProgramDriver app = new ProgramDriver())
+            {
+                Records.Choose(app, last);
+                DateTimePicker picker = Find<DateTimePicker>(app.Main, "dtpPayslip");
+                System.Reflection.MethodInfo closeUp = typeof(DateTimePicker).GetMethod("OnCloseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                Action<DateTime> choose = d => Do(app.Main, () => { picker.Value = d; closeUp.Invoke(picker, new object[] { EventArgs.Empty }); });
+
+                choose(saved);
+                Assert.Equal(775, Amount(app.Main, "txtGrossPay"));
+                choose(blank);
+                Assert.Equal(0, Amount(app.Main, "txtGrossPay"));
+                SetText(app.Main, "txtRegHours", "20");
+                IAsyncResult save = Click(app.Main, "btnSave");
+                Assert.Contains("review", app.Answer(DialogResult.Yes));
+                Assert.Equal("New payslip saved.", app.Answer(DialogResult.OK));
+                Finish(app.Main, save);
+            }
+            Assert.Equal(2, payslip.PayslipDates(id).Rows.Count);
+            Assert.Equal(20.0, payslip.RetrievePayslip(id, blank).Rows[0][0]);
+        }
+
         [Fact]
         public void MiscItemsWithCommissionAreSavedAndTotalled()
         {
@@ -127,6 +159,9 @@ namespace PayrollUI.Tests
                 Records.Choose(app, last);
                 IAsyncResult click = Click(app.Main, "btnMisc");
                 FormMisc misc = app.WaitFor<FormMisc>();
+                // Save with no items on a date that has none writes nothing.
+                ClickAndWait(misc, "btnSave");
+                Assert.Equal(0, new Payroll.Miscellaneous(Records.Datasource).RetrieveMisc(id).Rows.Count);
                 IAsyncResult add = Click(misc, "btnCommission");
                 FormCommission commission = app.WaitFor<FormCommission>();
                 SetText(commission, "txtSales", "2000");
