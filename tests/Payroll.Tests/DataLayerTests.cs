@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Payroll;
 using Xunit;
 
@@ -43,15 +45,33 @@ namespace PayrollTests
             return t;
         }
 
+        /// <summary>
+        /// Runs a write under a culture whose decimal mark is a comma, on a thread of its own, since
+        /// a failed write waits at the data layer's MessageBox: true when it ended and succeeded.
+        /// </summary>
+        private static bool UnderDecimalComma(Func<bool> write)
+        {
+            bool done = false;
+            Thread thread = new Thread(() =>
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                done = write();
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            return thread.Join(20000) && done;
+        }
+
         [Fact]
         public void EmployeeIsAddedEditedListedAndDeletedWithItsRecords()
         {
             Employee employee = new Employee(ds);
             string last = "Test" + Guid.NewGuid().ToString("N");
-            Assert.True(employee.NewEmployee(10.5, "E1", "S1", "T1", "B1", last, "Ann", "M", "01/02/1980", 1, 0, "Street 1", "Town", "555", "", 0));
+            Assert.True(UnderDecimalComma(() => employee.NewEmployee(10.5, "E1", "S1", "T1", "B1", last, "Ann", "M", "01/02/1980", 1, 0, "Street 1", "Town", "555", "", 0)));
             DataRow listed = employee.RetrieveEmployees().Rows.Cast<DataRow>().Single(r => (string)r["Lastname"] == last);
             int id = (int)listed["Id"];
-            Assert.True(employee.NewEmployee(12.25, "E2", "S1", "T1", "B1", last, "Anna", "M", "01/02/1980", 1, 1, "Street 2", "Town", "555", "", id));
+            Assert.Equal(10.5, employee.RetrieveRate(id));
+            Assert.True(UnderDecimalComma(() => employee.NewEmployee(12.25, "E2", "S1", "T1", "B1", last, "Anna", "M", "01/02/1980", 1, 1, "Street 2", "Town", "555", "", id)));
             DataRow row = employee.RetrieveEmployee(id).Rows[0];
             Assert.Equal("E2", row["IdNum"]);
             Assert.Equal("Anna", row["Firstname"]);
@@ -87,6 +107,9 @@ namespace PayrollTests
             Assert.True(payslip.DeletePayslip(emp, d));
             Assert.False(payslip.PayslipExists(emp, d));
             Assert.Equal(0.0, payslip.RetrieveValues(emp, 1, 1, d));
+            // One without deduction values is deleted all the same.
+            Assert.True(payslip.SavePayslip(emp, d.AddDays(1), 40, 0, 1, 0, 1, 0, 0, 10, false));
+            Assert.True(payslip.DeletePayslip(emp, d.AddDays(1)));
         }
 
         [Fact]
@@ -141,6 +164,11 @@ namespace PayrollTests
             Assert.Equal(new object[] { "Tips", 7.25 }, item.ItemArray);
             Assert.True(misc.NewMiscellaneous(false, emp, d, Items()));
             Assert.Equal(0, misc.RetrieveMisc(emp).Rows.Count);
+            // A date whose header has no items takes new ones.
+            Assert.True(misc.NewMiscellaneous(true, emp, d, Items()));
+            Assert.True(misc.NewMiscellaneous(false, emp, d, Items("Tips", 7.25)));
+            Assert.Equal("Tips", misc.RetrieveMisc(emp, d).Rows.Cast<DataRow>().Single()[0]);
+            Assert.True(misc.NewMiscellaneous(false, emp, d, Items()));
 
             Assert.True(misc.NewMiscellaneous(true, emp, d, Items("Bonus", 1.0)));
             Assert.True(misc.NewMiscellaneous(true, emp, d2, Items("Bonus", 2.0)));

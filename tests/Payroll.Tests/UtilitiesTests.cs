@@ -12,8 +12,9 @@ namespace PayrollTests
         public void CommaGroupsThousandsAndGivesTwoDecimals()
         {
             Assert.Equal("1, 234, 567.00", u.Comma("1234567"));
-            // Whole parts of 3, 6, 9... digits keep the space of the separator put in front.
-            Assert.Equal(" 123, 456.00", u.Comma("123456"));
+            // Whole parts of 3, 6, 9... digits get no separator in front.
+            Assert.Equal("123, 456.00", u.Comma("123456"));
+            Assert.Equal("-123, 456.00", u.Comma("-123456"));
             Assert.Equal("1, 234.50", u.Comma("1234.5"));
             Assert.Equal("-1, 234.50", u.Comma("-1234.5"));
             Assert.Equal("12.345", u.Comma("12.345"));

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -37,6 +38,15 @@ namespace PayrollLib.Tests
             return Convert.ToInt32(ds.ExecScalar("SELECT max(Id) FROM Employees"));
         }
 
+        /// <summary>Runs a under a culture whose decimal mark is a comma.</summary>
+        static void UnderDecimalComma(Action a)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { a(); }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
         static string Col(DataTable t, int c) => string.Join("|", t.Rows.Cast<DataRow>().Select(r => r[c]));
 
         static string Row(DataTable t, int r = 0) => string.Join("|", t.Rows[r].ItemArray);
@@ -54,12 +64,14 @@ namespace PayrollLib.Tests
         [Fact]
         public void EmployeeAddEditListDelete()
         {
-            int id = AddEmployee("Zed");
+            int id = 0;
+            UnderDecimalComma(() => id = AddEmployee("Zed"));
             AddEmployee("Abel");
-            Assert.True(employee.NewEmployee(20, "E9", "", "", "", "Young", "Bo", "", "", 0, 1, "", "", "", "", id));
+            Assert.Equal(10.5, employee.RetrieveRate(id));
+            UnderDecimalComma(() => Assert.True(employee.NewEmployee(20.5, "E9", "", "", "", "Young", "Bo", "", "", 0, 1, "", "", "", "", id)));
             Assert.Equal("Abel|Young", Col(employee.RetrieveEmployees(), 1));
-            Assert.Equal(id + "|20|E9||||Young|Bo|||0|1||||", Row(employee.RetrieveEmployee(id)));
-            Assert.Equal(20, employee.RetrieveRate(id));
+            Assert.Equal(id + "|20.5|E9||||Young|Bo|||0|1||||", Row(employee.RetrieveEmployee(id)));
+            Assert.Equal(20.5, employee.RetrieveRate(id));
 
             payslip.SavePayslip(id, D1, 80, 0, 0, 0, 0, 0, 0, 20, false);
             payslip.DeducValue(id, 0, 1, 5, D1);
@@ -84,6 +96,9 @@ namespace PayrollLib.Tests
             int pid = Convert.ToInt32(payslip.PayslipDates(id).Rows[0][1]);
             Assert.Equal("72|2|0|1.5|0|8|0|10.5", Row(payslip.RetrievePayslip(pid)));
             Assert.Equal(10.5, payslip.RetrieveHourlyRate(id));
+
+            UnderDecimalComma(() => Assert.True(payslip.SavePayslip(id, D2, 8, 0, 0, 0, 0, 0, 0, 12.5, false)));
+            Assert.Equal("8|0|0|0|0|0|0|12.5", Row(payslip.RetrievePayslip(Convert.ToInt32(payslip.PayslipDates(id).Rows[1][1]))));
         }
 
         [Fact]
@@ -96,8 +111,8 @@ namespace PayrollLib.Tests
             DataTable t = payslip.PayslipDates(id);
             Assert.Equal(D1.ToShortDateString() + "|" + D2.ToShortDateString(), Col(t, 0));
 
-            // No deduction values for D2: the payslip goes, the result is false.
-            Assert.False(payslip.DeletePayslip(id, Convert.ToInt32(t.Rows[1][1])));
+            // No deduction values for D2: the payslip goes all the same.
+            Assert.True(payslip.DeletePayslip(id, Convert.ToInt32(t.Rows[1][1])));
             Assert.True(payslip.DeletePayslip(id, Convert.ToInt32(t.Rows[0][1])));
             Assert.Equal(0, payslip.PayslipDates(id).Rows.Count);
             Assert.Equal(0, payslip.RetrieveValues(id, 0, 1, D1));
@@ -156,10 +171,10 @@ namespace PayrollLib.Tests
             Assert.True(misc.NewMiscellaneous(false, 1, D1, Values()));
             Assert.Equal(0, misc.RetrieveMisc(1).Rows.Count);
 
-            // Replacing fails when the entry has no value rows.
+            // An entry without value rows takes new ones.
             Assert.True(misc.NewMiscellaneous(true, 1, D2, Values()));
-            Assert.False(misc.NewMiscellaneous(false, 1, D2, Values("Tips", 7)));
-            Assert.Equal(0, misc.RetrieveMisc(1, D2).Rows.Count);
+            Assert.True(misc.NewMiscellaneous(false, 1, D2, Values("Tips", 7)));
+            Assert.Equal("Tips|7", Row(misc.RetrieveMisc(1, D2)));
 
             Assert.True(misc.NewMiscellaneous(true, 1, D1, Values("Bonus", 100)));
             Assert.True(misc.DelEmployeeMisc(1));

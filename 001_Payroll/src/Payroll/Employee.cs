@@ -14,18 +14,19 @@ namespace Payroll
 		}
 		public bool NewEmployee (double hourlyRate, string idNum, string ssNum, string tin, string bankAccountNum, string lastname, string firstname, string midName, string birthDate, int gender, int status, string add1, string add2, string contNum1, string contNum2, int id) {
 			string s  = string.Empty;
-			// Id 0 means a new employee. Any other value updates that row. The twelve '?' markers
-			// must stay in the same order as the arguments passed to ExecSQL.
-			if (id == 0) s = "INSERT INTO Employees (HourlyRate, IdNum, SsNum, Tin,BankAccountNum, Lastname, Firstname, MiddleName, BirthDate, Gender, Status, Address1, Address2, ContactNum1, ContactNum2) VALUES (" + hourlyRate + ", ?, ?, "
+			// Id 0 means a new employee. Any other value updates that row. The thirteen '?' markers
+			// must stay in the same order as the arguments passed to ExecSQL; the rate goes as a
+			// value, so a decimal comma cannot split it.
+			if (id == 0) s = "INSERT INTO Employees (HourlyRate, IdNum, SsNum, Tin,BankAccountNum, Lastname, Firstname, MiddleName, BirthDate, Gender, Status, Address1, Address2, ContactNum1, ContactNum2) VALUES (?, ?, ?, "
 				+ "?, ?, ?, ?, ?, ?, " + 
 				gender + ", " + status + ", ?, ?, ?, ?)";
-			else s = "UPDATE Employees SET HourlyRate ='" + hourlyRate + "', IdNum =?, SsNum =?, Tin =?"
+			else s = "UPDATE Employees SET HourlyRate =?, IdNum =?, SsNum =?, Tin =?"
 					 + ", BankAccountNum =?, Lastname =?, Firstname =?, MiddleName =?, BirthDate =?" 
 					 + ", Gender =" + gender + ", Status =" + status + ", Address1 =?, Address2 =?" +
 					 ", ContactNum1 =?, ContactNum2 =? WHERE Id =" + id;
             // Fails, with no row written, when the UPDATE matches no Id, because ExecSQL treats
             // zero affected rows as failure.
-            return datasource.ExecSQL(s, idNum, ssNum, tin, bankAccountNum, lastname, firstname, midName, birthDate, add1, add2, contNum1, contNum2);
+            return datasource.ExecSQL(s, hourlyRate, idNum, ssNum, tin, bankAccountNum, lastname, firstname, midName, birthDate, add1, add2, contNum1, contNum2);
 		}
 		
 		public DataTable RetrieveEmployees () {

@@ -30,10 +30,10 @@ namespace Payroll
 			}
 			else {
 				// Editing replaces every value line for that date, rather than merging with the
-				// existing lines.
+				// existing lines; a header without lines has none to delete.
 				n = MiscId (empId, d);
 				s = "DELETE FROM MiscValues WHERE MiscId =" + n;
-				if(!datasource.ExecSQL(s)) return false;
+				datasource.ExecSQL(s);
 				if (t.Rows.Count>0) {
 					for (i=0;i<t.Rows.Count;i++) {
 						s = "INSERT INTO MiscValues (MiscId, MiscData, Amount) VALUES (" + n + ", ?, '" + Convert.ToDouble(t.Rows[i][1]) + "')";

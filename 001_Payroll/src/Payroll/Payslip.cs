@@ -16,11 +16,11 @@ namespace Payroll
 		public bool SavePayslip (int empId, DateTime d, double regHours, double ot1, double mult1, double ot2, double mult2, double holHours, double vacHours, double hourlyRate, bool update) {
 			string s;
 			// A payslip is keyed by employee and date. An update that matches no row returns
-			// false.
-			if (update) s = "UPDATE Payslip SET RegHours =" + regHours + ", Overtime1 =" + ot1 + ", Overtime2 =" + ot2 + ", Multiplier1 =" + mult1 + ", Multiplier2 =" + mult2 + ", HolHours =" + holHours + ", VacHours =" + vacHours + ", HourlyRate =" + hourlyRate + " WHERE EmployeeId =" + empId + " AND PayslipDate =DateValue('" + d.ToShortDateString() + "')";
+			// false. The figures go as values, so a decimal comma cannot split them.
+			if (update) s = "UPDATE Payslip SET RegHours =?, Overtime1 =?, Overtime2 =?, Multiplier1 =?, Multiplier2 =?, HolHours =?, VacHours =?, HourlyRate =? WHERE EmployeeId =" + empId + " AND PayslipDate =DateValue('" + d.ToShortDateString() + "')";
 			else s = "INSERT INTO Payslip (EmployeeId, PayslipDate, RegHours, Overtime1, Overtime2, Multiplier1, Multiplier2, HolHours, VacHours, HourlyRate) VALUES (" + empId + ", '" +
-						d.ToShortDateString() + "', " + regHours + ", " + ot1 + ", " + ot2 + ", " + mult1 + ", " + mult2 + ", " + holHours + ", " + vacHours + ", " + hourlyRate + ")";
-			return datasource.ExecSQL(s);
+						d.ToShortDateString() + "', ?, ?, ?, ?, ?, ?, ?, ?)";
+			return datasource.ExecSQL(s, regHours, ot1, ot2, mult1, mult2, holHours, vacHours, hourlyRate);
 		}
 		
 		public bool PayslipExists (int empId, DateTime d) {
@@ -108,11 +108,12 @@ namespace Payroll
 		public bool DeletePayslip (int empId, DateTime d) {
 			string s = "DELETE FROM Payslip WHERE EmployeeId =" + empId + " AND PayslipDate =DateValue('" + d.ToShortDateString() + "')";
 			// Deduction values are removed only after the payslip row is gone. A payslip with no
-			// deductions makes this second call return false.
+			// deductions has none to remove, which is no failure.
 			if (datasource.ExecSQL(s))
 			{
 				s = "DELETE FROM DeducValues WHERE EmployeeId =" + empId + " AND DeducDate =DateValue('" + d.ToShortDateString() +"')";
-				return datasource.ExecSQL(s);
+				datasource.ExecSQL(s);
+				return true;
 			}
 			else return false;
 		}

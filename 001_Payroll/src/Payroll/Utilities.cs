@@ -58,9 +58,9 @@ namespace Payroll
 					s = s2;
 				}
 				
-				// For "123456", r = 0, so the first insert goes at position 0. Only the comma is
-				// removed here, leaving the following space.
-				if (r==0) s = s.Remove(0,1);//if r=0, a comma would have inserted at the beginning, and it needs to be removed.
+				// For "123456", r = 0, so the first insert goes at position 0. The comma and its
+				// space are removed here.
+				if (r==0) s = s.Remove(0,2);//if r=0, a comma would have inserted at the beginning, and it needs to be removed.
 			}
 			//The following takes care of the insertion of a comma immediately after a '-' sign.
 			if (s.Length > 2) {
@@ -68,7 +68,7 @@ namespace Payroll
 				// A sign counts as a digit when grouping, so "-123" becomes "-, 123" before this
 				// step.
 				if (c[0] =='-' & c[1] ==','){
-					s = s.Remove(1,1);
+					s = s.Remove(1,2);
 				}
 			}
 			//The following takes care of how the fraction is appended.

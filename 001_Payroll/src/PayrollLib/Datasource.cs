@@ -172,6 +172,15 @@ namespace PayrollLib
                 //do nothing
             }
 
+            finally
+            {
+                // Frees the statement, so it holds no lock on the shared connection.
+                if (sqlRdr != null)
+                    sqlRdr.Close();
+                if (sqliteCmd != null)
+                    sqliteCmd.Dispose();
+            }
+
             return dt;
         }
 
@@ -213,6 +222,15 @@ namespace PayrollLib
             catch
             {
                 //do nothing
+            }
+
+            finally
+            {
+                // Frees the statement, so it holds no lock on the shared connection.
+                if (sqlRdr != null)
+                    sqlRdr.Close();
+                if (sqliteCmd != null)
+                    sqliteCmd.Dispose();
             }
 
             return dt;

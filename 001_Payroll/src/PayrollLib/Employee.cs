@@ -14,8 +14,8 @@ namespace PayrollLib
         }
 
         /// <summary>
-        /// Inserts when id is 0, otherwise updates that Id; the twelve text values bind in order to
-        /// the twelve ? placeholders. Returns true when at least one row changed.
+        /// Inserts when id is 0, otherwise updates that Id; the rate and the twelve text values bind
+        /// in order to the thirteen ? placeholders. Returns true when at least one row changed.
         /// </summary>
         public bool NewEmployee(double hourlyRate, string idNum, string ssNum, string tin, string bankAccountNum, string lastname, string firstname, string midName, string birthDate, int gender, int status, string add1, string add2, string contNum1, string contNum2, int id)
         {
@@ -25,15 +25,15 @@ namespace PayrollLib
             // Id 0 never matches a stored row, so it marks a new employee.
             if (id == 0)
             {
-                sql = "INSERT INTO Employees (HourlyRate, IdNum, SsNum, Tin,BankAccountNum, Lastname, Firstname, MiddleName, BirthDate, Gender, Status, Address1, Address2, ContactNum1, ContactNum2) VALUES (" + hourlyRate + ", ?, ?, ?, ?, ?, ?, ?, ?, " + gender + ", " + status + ", ?, ?, ?, ?)";
+                sql = "INSERT INTO Employees (HourlyRate, IdNum, SsNum, Tin,BankAccountNum, Lastname, Firstname, MiddleName, BirthDate, Gender, Status, Address1, Address2, ContactNum1, ContactNum2) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, " + gender + ", " + status + ", ?, ?, ?, ?)";
             }
 
             else
             {
-                sql = "UPDATE Employees SET HourlyRate ='" + hourlyRate + "', IdNum =?, SsNum =?, Tin =?, BankAccountNum =?, Lastname =?, Firstname =?, MiddleName =?, BirthDate =?, Gender =" + gender + ", Status =" + status + ", Address1 =?, Address2 =?, ContactNum1 =?, ContactNum2 =? WHERE Id =" + id;
+                sql = "UPDATE Employees SET HourlyRate =?, IdNum =?, SsNum =?, Tin =?, BankAccountNum =?, Lastname =?, Firstname =?, MiddleName =?, BirthDate =?, Gender =" + gender + ", Status =" + status + ", Address1 =?, Address2 =?, ContactNum1 =?, ContactNum2 =? WHERE Id =" + id;
             }
 
-            int rowCnt = datasource.ExecSql(sql, idNum, ssNum, tin, bankAccountNum, lastname, firstname, midName, birthDate, add1, add2, contNum1, contNum2);
+            int rowCnt = datasource.ExecSql(sql, hourlyRate, idNum, ssNum, tin, bankAccountNum, lastname, firstname, midName, birthDate, add1, add2, contNum1, contNum2);
 
             if (rowCnt == 0)
                 return false;

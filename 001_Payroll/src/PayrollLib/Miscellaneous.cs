@@ -50,12 +50,8 @@ namespace PayrollLib
 
                 sql = "DELETE FROM MiscValues WHERE MiscId =" + miscId;
 
-                // Returns false when the entry had no value rows to delete, before anything new is
-                // written.
-                if (datasource.ExecSql(sql) < 1)
-                {
-                    return false;
-                }
+                // An entry without value rows has none to delete, which is no failure.
+                datasource.ExecSql(sql);
 
                 if (t.Rows.Count > 0)
                 {

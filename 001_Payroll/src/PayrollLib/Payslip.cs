@@ -15,7 +15,7 @@ namespace PayrollLib
 
         /// <summary>
         /// update rewrites the row for that employee and date; otherwise a new row is inserted.
-        /// Numbers are concatenated as text in the current culture's format.
+        /// The figures bind in order to the ? placeholders, whatever the culture's decimal mark.
         /// </summary>
         public bool SavePayslip(int empId, DateTime d, Double regHours, Double ot1, Double mult1, Double ot2, Double mult2, Double holHours, Double vacHours, Double hourlyRate, bool update)
         {
@@ -23,15 +23,15 @@ namespace PayrollLib
 
             if (update)
             {
-                sql = "UPDATE Payslip SET RegHours =" + regHours + ", Overtime1 =" + ot1 + ", Overtime2 =" + ot2 + ", Multiplier1 =" + mult1 + ", Multiplier2 =" + mult2 + ", HolHours =" + holHours + ", VacHours =" + vacHours + ", HourlyRate =" + hourlyRate + " WHERE EmployeeId =" + empId + " AND PayslipDate =DateValue('" + d.ToShortDateString() + "')";
+                sql = "UPDATE Payslip SET RegHours =?, Overtime1 =?, Overtime2 =?, Multiplier1 =?, Multiplier2 =?, HolHours =?, VacHours =?, HourlyRate =? WHERE EmployeeId =" + empId + " AND PayslipDate =DateValue('" + d.ToShortDateString() + "')";
             }
 
             else
             {
-                sql = "INSERT INTO Payslip (EmployeeId, PayslipDate, RegHours, Overtime1, Overtime2, Multiplier1, Multiplier2, HolHours, VacHours, HourlyRate) VALUES (" + empId + ", '" + d.ToShortDateString() + "', " + regHours + ", " + ot1 + ", " + ot2 + ", " + mult1 + ", " + mult2 + ", " + holHours + ", " + vacHours + ", " + hourlyRate + ")";
+                sql = "INSERT INTO Payslip (EmployeeId, PayslipDate, RegHours, Overtime1, Overtime2, Multiplier1, Multiplier2, HolHours, VacHours, HourlyRate) VALUES (" + empId + ", '" + d.ToShortDateString() + "', ?, ?, ?, ?, ?, ?, ?, ?)";
             }
 
-            int rowCnt = datasource.ExecSql(sql);
+            int rowCnt = datasource.ExecSql(sql, regHours, ot1, ot2, mult1, mult2, holHours, vacHours, hourlyRate);
 
             if (rowCnt > 0)
                 return true;
@@ -193,8 +193,8 @@ namespace PayrollLib
         }
 
         /// <summary>
-        /// Deduction values are removed only after the payslip row is gone; the result is false if
-        /// no deduction rows matched, even though the payslip was deleted.
+        /// Deduction values are removed only after the payslip row is gone; a payslip with no
+        /// deduction values has none to remove, which is no failure.
         /// </summary>
         public bool DeletePayslip(int empId, int pid)
         {
@@ -206,11 +206,8 @@ namespace PayrollLib
             {
                 sql = "DELETE FROM DeducValues WHERE EmployeeId =" + empId + " AND payslipId =" + pid + ";";
 
-                rowCnt = datasource.ExecSql(sql);
-                if (rowCnt > 0)
-                    return true;
-                else
-                    return false;
+                datasource.ExecSql(sql);
+                return true;
             }
 
             else

@@ -72,13 +72,13 @@ namespace PayrollLib
                     val = cVal;
                 }
                 if (a == 0)
-                    val = val.Remove(0, 1);
+                    val = val.Remove(0, 2);
             }
             if (val.Length > 2)
             {
                 char[] chars = val.ToCharArray();
                 if (chars[0] == '-' && chars[1] == ',')
-                    val = val.Remove(1, 1);
+                    val = val.Remove(1, 2);
             }
             if (ds.Length > 1)
             {
