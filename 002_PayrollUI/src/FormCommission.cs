@@ -439,8 +439,13 @@ namespace PayrollUI
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
 			// cut stays null until a rate is picked with parseable sales, and null concatenates as
-			// empty text.
-			desc=cut + "% Commission (Sales: " + u.Comma(txtSales.Text) + ")";
+			// empty text. The sales may have changed since the rate was picked.
+			if(cut!=null)
+			{
+				comm=Math.Round(System.Convert.ToDouble(cut)/100 * u.ToDouble(txtSales.Text),2);
+				txtComm.Text=u.Comma(comm.ToString());
+			}
+			desc=cut + "% Commission (Sales: " + u.Comma(u.Uncomma(txtSales.Text)) + ")";
 			salesComm=txtComm.Text.Trim();
 			// Setting OK closes the form when it was opened with ShowDialog.
 			DialogResult=DialogResult.OK;

@@ -1218,14 +1218,14 @@ namespace PayrollUI
 		// -------------------------------------------------------------------- 
 		private void pnlLeave_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = pnlLeave.CreateGraphics();
+			Graphics g = e.Graphics;
 			DrawLine(ref g, 17, 42);
 		}
 
 		// -------------------------------------------------------------------- 
 		private void pnlDeductions_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = pnlDeductions.CreateGraphics();
+			Graphics g = e.Graphics;
 			DrawLine(ref g, 17, 19);
 			DrawLine(ref g, 17, 230);
 		}
@@ -1233,7 +1233,7 @@ namespace PayrollUI
 		// -------------------------------------------------------------------- 
 		private void pnlHome_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = pnlHome.CreateGraphics();
+			Graphics g = e.Graphics;
 			DrawLine(ref g, 17, 19);
 			DrawLine(ref g, 17, 187);
 			DrawLine(ref g, 17, 226);
@@ -1250,6 +1250,7 @@ namespace PayrollUI
 			myPen.Color = System.Drawing.Color.SteelBlue;
 			myPen.Width = 1;
 			g.DrawLine(myPen, x+1, y, x+294, y);
+			myPen.Dispose();
 		}
 
 		// -------------------------------------------------------------------- 

@@ -164,8 +164,10 @@ namespace PayrollUI.Tests
                 Assert.Equal(0, new Payroll.Miscellaneous(Records.Datasource).RetrieveMisc(id).Rows.Count);
                 IAsyncResult add = Click(misc, "btnCommission");
                 FormCommission commission = app.WaitFor<FormCommission>();
-                SetText(commission, "txtSales", "2000");
+                SetText(commission, "txtSales", "1000");
                 Do(commission, () => Find<RadioButton>(commission, "rBtn5").Checked = true);
+                // Sales changed after the rate was picked, typed with a separator.
+                SetText(commission, "txtSales", "2,000");
                 Click(commission, "btnOk");
                 Finish(misc, add);
                 ClickAndWait(misc, "btnSave");
