@@ -30,7 +30,6 @@ namespace PayrollUI
 		private RadioButton rBtn8;
 		private RadioButton rBtn9;
         private double comm;
-		private string sales;
 		private string cut;
 
 		internal string desc;

@@ -943,7 +943,7 @@ namespace PayrollUI
 		// -------------------------------------------------------------------- 
 		private void btnTotal_Click(object sender, System.EventArgs e)
 		{
-			double hours1, rate1, hours2, rate2, hours3, rate3, hours4, miscAmount;
+			double hours1, rate1, hours2, rate2, hours3, hours4, hours5, miscAmount;
 
 			if(lblEmpId.Text == "0") return;
 
@@ -959,8 +959,8 @@ namespace PayrollUI
 			txtOvertime2.Text = hours3.ToString();
 			rate2 = payroll.Utilities.ToDouble(txtMultiplier2.Text.Trim());
 			txtMultiplier2.Text = payroll.Utilities.Comma(rate2.ToString());
-			rate3 = payroll.Utilities.ToDouble(txtVacHours.Text.Trim());
-			txtVacHours.Text = rate3.ToString();
+			hours5 = payroll.Utilities.ToDouble(txtVacHours.Text.Trim());
+			txtVacHours.Text = hours5.ToString();
 			hours4 = payroll.Utilities.ToDouble(txtHolHours.Text.Trim());
 			txtHolHours.Text = hours4.ToString();
 			miscAmount = payroll.Utilities.ToDouble(txtMiscAmount.Text);
@@ -975,11 +975,11 @@ namespace PayrollUI
 			hours2 = hours2*rate1;
 			hours3 = hours3*rate2;
 			// Gross pay is (regular + holiday + vacation hours) × hourly rate, plus the two
-			// overtime amounts and the misc amount. Here rate3 holds vacation hours, and hours2
+			// overtime amounts and the misc amount. Here hours5 holds vacation hours, and hours2
 			// and hours3 now hold amounts. Each overtime amount is hours × its multiplier field
 			// only. Example: 40 regular, 8 vacation, rate 10, overtime 5 × 1.5 gives 480 + 7.5 =
 			// 487.50.
-			double totalAmount = ((hours1+hours4+rate3)*hourlyRate) + hours2 + hours3;
+			double totalAmount = ((hours1+hours4+hours5)*hourlyRate) + hours2 + hours3;
 			totalAmount += miscAmount;
 			totalAmount = Math.Round(totalAmount,2);
 			txtGrossPay.Text = payroll.Utilities.Comma(totalAmount.ToString());
@@ -1218,29 +1218,26 @@ namespace PayrollUI
 		// -------------------------------------------------------------------- 
 		private void pnlLeave_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = e.Graphics;
-			DrawLine(ref g, 17, 42);
+			DrawLine(e.Graphics, 17, 42);
 		}
 
 		// -------------------------------------------------------------------- 
 		private void pnlDeductions_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = e.Graphics;
-			DrawLine(ref g, 17, 19);
-			DrawLine(ref g, 17, 230);
+			DrawLine(e.Graphics, 17, 19);
+			DrawLine(e.Graphics, 17, 230);
 		}
 
 		// -------------------------------------------------------------------- 
 		private void pnlHome_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics g = e.Graphics;
-			DrawLine(ref g, 17, 19);
-			DrawLine(ref g, 17, 187);
-			DrawLine(ref g, 17, 226);
+			DrawLine(e.Graphics, 17, 19);
+			DrawLine(e.Graphics, 17, 187);
+			DrawLine(e.Graphics, 17, 226);
 		}
 
 		// -------------------------------------------------------------------- 
-		private void DrawLine(ref System.Drawing.Graphics g, int x, int y)
+		private void DrawLine(System.Drawing.Graphics g, int x, int y)
 		{
 			// Each rule is a 2-pixel light blue line 295 pixels long, overdrawn by a 1-pixel steel
 			// blue line inset one pixel at each end.
