@@ -439,7 +439,7 @@ namespace PayrollUI
                                         // Type and id are looked up again from the header name, so
                                         // two deductions with the same name resolve to the same
                                         // one.
-                                        dtype = Convert.ToInt32(_payslip.DeductionType(Convert.ToString(table.Rows[0][j])));
+                                        dtype = _payslip.DeductionType(Convert.ToString(table.Rows[0][j]));
                                         did = _payslip.DeductionId(Convert.ToString(table.Rows[0][j]));
 
                                         double num = _payslip.RetrieveValues(_empId, dtype, did, Convert.ToDateTime(grdPayslip[1, grdPayslip.RowCount - i].Value));
@@ -451,7 +451,7 @@ namespace PayrollUI
                                             // of 1,000 gives 120. Loan values are used as stored.
                                             num = Math.Round(num / 100 * GrossPay(Convert.ToDateTime(grdPayslip[1, grdPayslip.RowCount - i].Value)), 2);
                                         }
-                                        table.Rows[i][j] = Convert.ToDouble(num);
+                                        table.Rows[i][j] = num;
                                     }
                                 }
                             }
@@ -519,13 +519,13 @@ namespace PayrollUI
             // If there is no payslip row, gross stays 0 and miscellaneous items are ignored.
             if ((table.Rows.Count) > 0)
             {
-                double dr = Convert.ToDouble(table.Rows[0][0]);
-                double ra = Convert.ToDouble(table.Rows[0][1]);
-                double rar = Convert.ToDouble(table.Rows[0][3]);
-                double oa = Convert.ToDouble(table.Rows[0][2]);
-                double oar = Convert.ToDouble(table.Rows[0][4]);
-                double ho = Convert.ToDouble(table.Rows[0][5]);
-                double pa = Convert.ToDouble(table.Rows[0][6]);
+                double regHours = Convert.ToDouble(table.Rows[0][0]);
+                double ot1 = Convert.ToDouble(table.Rows[0][1]);
+                double mult1 = Convert.ToDouble(table.Rows[0][3]);
+                double ot2 = Convert.ToDouble(table.Rows[0][2]);
+                double mult2 = Convert.ToDouble(table.Rows[0][4]);
+                double holHours = Convert.ToDouble(table.Rows[0][5]);
+                double vacHours = Convert.ToDouble(table.Rows[0][6]);
                 // This overwrites the value that the HourlyRate property returns, so exporting
                 // after a retrieve changes it to the rate of the last payslip processed.
                 _hourlyRate = Convert.ToDouble(table.Rows[0][7]);   // hourly rate
@@ -533,21 +533,18 @@ namespace PayrollUI
                 double miscSum = 0;
                 if (miscData.Rows.Count > 0)
                 {
-                    double total = 0;
-
                     for (int i = 0; i < miscData.Rows.Count; i++)
                     {
-                        total += Convert.ToDouble(miscData.Rows[i][1]);
+                        miscSum += Convert.ToDouble(miscData.Rows[i][1]);
                     }
-                    miscSum = total;
                 }
-                double regular = ra * rar;
-                double overtime = oa * oar;
+                double overtime1 = ot1 * mult1;
+                double overtime2 = ot2 * mult2;
 
                 // Columns 0, 5 and 6 are added together and paid at the hourly rate; columns 1 and
                 // 2 are multiplied by their own rates in columns 3 and 4. With 10, 2 and 4 at 50, 8
                 // at 60 and 2 at 75, plus 100 miscellaneous, gross is 800 + 480 + 150 + 100 = 1530.
-                gross = ((dr + ho + pa) * _hourlyRate) + regular + overtime;
+                gross = ((regHours + holHours + vacHours) * _hourlyRate) + overtime1 + overtime2;
                 gross += miscSum;
                 // Rounding happens after the miscellaneous items are added, so only the final
                 // total is rounded to two places.
