@@ -29,6 +29,6 @@ if ! as_pg "$pgbin/pg_ctl" -D "$PGDATA" status >/dev/null 2>&1; then
 fi
 if ! psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname='$PGDATABASE'" | grep -q 1; then
 	psql -q -d postgres -c "CREATE DATABASE \"$PGDATABASE\"" &&
-	psql -q -v ON_ERROR_STOP=1 -f "$here/../../002_PayrollUI/Database/Payroll.sql" &&
+	psql -q -v ON_ERROR_STOP=1 -f "$here/../../Database/Payroll.sql" &&
 	psql -q -v ON_ERROR_STOP=1 -f "$here/datevalue.sql"
 fi

@@ -1,4 +1,4 @@
--- The payroll database: the tables and columns that the SQL in 001_Payroll/src/Payroll names.
+-- The payroll database: the tables and columns that the SQL in src/Payroll names.
 CREATE TABLE Employees (
 	Id SERIAL PRIMARY KEY,
 	HourlyRate DOUBLE PRECISION,
